@@ -84,6 +84,10 @@ public class InGameController : MonoBehaviour
 		ScoreView scoreView = scoreGo.AddComponent<ScoreView> () as ScoreView;
 		scoreView.SetScoreModel (_inGameModel.scoreModel);
 		scoreGo.name = "ScoreView";
+
+		// powerups
+		PowerupsView powerupsView = gameObject.AddComponent<PowerupsView> () as PowerupsView;
+		powerupsView.SetInGameModel (_inGameModel);
 	}
 
 	/* input handling */

@@ -1,0 +1,6 @@
+public enum PowerupEnums
+{
+	Shuffle,
+	Bomb,
+	IncreaseTime
+};
