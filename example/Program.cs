@@ -32,7 +32,7 @@ public static class Program
 			string[] words = line.Split (' ', StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length > 0)
 			{
-				Run (words);
+				Run (controller, words);
 			}
 			Host.RunFrame (0);
 			PrintScreen (controller);
@@ -48,9 +48,8 @@ public static class Program
 		}
 	}
 
-	private static void Run(string[] words)
+	private static void Run(InGameController controller, string[] words)
 	{
-		InGameController controller = InGameController.Instance;
 		List<GameObject> touched = new List<GameObject> ();
 		for (int i = 1; i < words.Length && (words[0] == "word" || words[0] == "tap"); ++i)
 		{
