@@ -21,28 +21,30 @@ public class SceneTests
 	}
 
 	[Fact]
-	public void AWordScoresWithASoundAndATapSwitchesWithTheTopTile()
+	public void ATapSwitchesWithTheTopTileAndAWordScoresWithASound()
 	{
 		InGameController controller = TestGame.NewScene ();
 		Dictionary<GridPos, TileView> views = GameScene.TileViewsByPlace ();
-		TestGame.Spell ("DOG", views[new GridPos (0, 0)].Model, views[new GridPos (1, 1)].Model, views[new GridPos (2, 1)].Model);
-
-		string heard = TestGame.Heard (() =>
-		{
-			controller.On_TouchStart (Touch (views, 0, 0));
-			controller.On_TouchDown (Touch (views, 1, 1));
-			controller.On_TouchDown (Touch (views, 2, 1));
-			controller.On_TouchUp (Touch (views, 2, 1));
-		});
-		Assert.Equal ("sound: FormWordSuccess", heard.Trim ());
-		Assert.Equal ("9", Label ("UI Root/MainPanels/States/ScoreView"));
-
-		TileView tapped = GameScene.TileViewsByPlace ()[new GridPos (4, 4)];
 		controller.On_TouchStart (Touch (views, 4, 4));
 		controller.On_SimpleTap (Touch (views, 4, 4));
 		controller.On_TouchUp (Touch (views, 4, 4));
-		Assert.Same (tapped, GameScene.TileViewsByPlace ()[GridPos.top]);
+		Host.RunFrame (0.35f);
+		Assert.Same (views[new GridPos (4, 4)], GameScene.TileViewsByPlace ()[GridPos.top]);
 		Assert.Equal (InGameModel.InGameStates.Idle, controller.Model.State);
+
+		views = GameScene.TileViewsByPlace ();
+		TestGame.Spell ("DOG", views[new GridPos (4, 4)].Model, views[new GridPos (3, 3)].Model, views[new GridPos (2, 2)].Model);
+		string heard = TestGame.Heard (() =>
+		{
+			controller.On_TouchStart (Touch (views, 4, 4));
+			controller.On_TouchDown (Touch (views, 3, 3));
+			controller.On_TouchDown (Touch (views, 2, 2));
+			controller.On_TouchUp (Touch (views, 2, 2));
+		});
+		Assert.Equal ("sound: FormWordSuccess", heard.Trim ());
+		Assert.Equal ("9", Label ("UI Root/MainPanels/States/ScoreView"));
+		Assert.Equal (26, GameScene.TileViewsByPlace ().Count);
+		Assert.All (GameScene.TileViewsByPlace (), pair => Assert.Equal (pair.Key, pair.Value.Model.Pos));
 	}
 
 	[Fact]
