@@ -80,6 +80,14 @@ public static class GameScene
 		return views;
 	}
 
+	/// <summary>
+	/// The text of the label under the UI object at that path.
+	/// </summary>
+	public static string Label(string path)
+	{
+		return GameObject.Find (path).transform.GetComponentInChildren<UILabel> ().text;
+	}
+
 	private static GameObject Child(GameObject parent, string name)
 	{
 		GameObject child = new GameObject (name);

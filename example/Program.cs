@@ -119,7 +119,7 @@ public static class Program
 	private static void PrintScreen(InGameController controller)
 	{
 		Console.WriteLine ();
-		Console.WriteLine ("time " + Label ("UI Root/MainPanels/States/TimerView") + "   score " + Label ("UI Root/MainPanels/States/ScoreView") + "   coins " + Label ("UI Root/MainPanels/States/WalletIndicator"));
+		Console.WriteLine ("time " + GameScene.Label ("UI Root/MainPanels/States/TimerView") + "   score " + GameScene.Label ("UI Root/MainPanels/States/ScoreView") + "   coins " + GameScene.Label ("UI Root/MainPanels/States/WalletIndicator"));
 		Dictionary<GridPos, TileView> views = GameScene.TileViewsByPlace ();
 		for (int y = 5; y >= 0; --y)
 		{
@@ -142,11 +142,6 @@ public static class Program
 		{
 			Console.WriteLine ("*** LEVEL COMPLETE ***");
 		}
-	}
-
-	private static string Label(string path)
-	{
-		return GameObject.Find (path).transform.GetComponentInChildren<UILabel> ().text;
 	}
 
 	/// <summary>

@@ -84,8 +84,9 @@ public class BoardModel
 	/// </summary>
 	public bool AttemptToFormWord()
 	{
-		bool isWord = WordList.IsValid (GetCurrentLettersSelected ());
-		log.DebugFormat ("{0} is a word: {1}", GetCurrentLettersSelected (), isWord);
+		string letters = GetCurrentLettersSelected ();
+		bool isWord = WordList.IsValid (letters);
+		log.DebugFormat ("{0} is a word: {1}", letters, isWord);
 
 		if (isWord)
 		{

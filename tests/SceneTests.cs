@@ -16,7 +16,7 @@ public class SceneTests
 
 		Assert.Equal (26, views.Count);
 		Assert.All (views, pair => Assert.Equal (pair.Key, pair.Value.Model.Pos));
-		Assert.Equal ("0", Label ("UI Root/MainPanels/States/ScoreView"));
+		Assert.Equal ("0", GameScene.Label ("UI Root/MainPanels/States/ScoreView"));
 		Assert.Equal (new[] { "shuffle 1", "+time 5", "bomb 6" }, GUI.drawnButtons.Select (button => button.Value));
 	}
 
@@ -42,7 +42,7 @@ public class SceneTests
 			controller.On_TouchUp (Touch (views, 2, 2));
 		});
 		Assert.Equal ("sound: FormWordSuccess", heard.Trim ());
-		Assert.Equal ("9", Label ("UI Root/MainPanels/States/ScoreView"));
+		Assert.Equal ("9", GameScene.Label ("UI Root/MainPanels/States/ScoreView"));
 		Assert.Equal (26, GameScene.TileViewsByPlace ().Count);
 		Assert.All (GameScene.TileViewsByPlace (), pair => Assert.Equal (pair.Key, pair.Value.Model.Pos));
 	}
@@ -84,7 +84,7 @@ public class SceneTests
 		controller.On_TouchUp (Touch (views, 0, 2));
 
 		Assert.Equal (coins, PlayerPrefs.GetInt (WalletModel.CurrentCoinsKey, -1));
-		Assert.Equal (coins.ToString ("N0"), Label ("UI Root/MainPanels/States/WalletIndicator"));
+		Assert.Equal (coins.ToString ("N0"), GameScene.Label ("UI Root/MainPanels/States/WalletIndicator"));
 	}
 
 	[Fact]
@@ -152,10 +152,5 @@ public class SceneTests
 	private static Gesture Touch(Dictionary<GridPos, TileView> views, int x, int y)
 	{
 		return new Gesture { pickObject = views[new GridPos (x, y)].gameObject };
-	}
-
-	private static string Label(string path)
-	{
-		return GameObject.Find (path).transform.GetComponentInChildren<UILabel> ().text;
 	}
 }
