@@ -161,16 +161,13 @@ public class InGameModel
 			switch (powerup) 
 			{
 			case PowerupEnums.Bomb:
-				DoBombPowerup ();
-				success = true;
+				success = DoBombPowerup ();
 				break;
 			case PowerupEnums.IncreaseTime:
-				DoTimeIncreasePowerup ();
-				success = true;
+				success = DoTimeIncreasePowerup ();
 				break;
 			case PowerupEnums.Shuffle:
-				DoShufflePowerup ();
-				success = true;
+				success = DoShufflePowerup ();
 				break;
 			default:
 				log.Fatal("unhandled powerup " + powerup);
@@ -185,7 +182,7 @@ public class InGameModel
 		return success;
 	}
 
-	public void DoTimeIncreasePowerup()
+	public bool DoTimeIncreasePowerup()
 	{
 		int price = _curCost[PowerupEnums.IncreaseTime];
 
@@ -197,10 +194,12 @@ public class InGameModel
 			TimeAdded += 15;
 			walletModel.DecreaseWallet(price);
 			IncreasePowerupCost(PowerupEnums.IncreaseTime);
+			return true;
 		}
+		return false;
 	}
 
-	public void DoBombPowerup()
+	public bool DoBombPowerup()
 	{
 		int price = _curCost[PowerupEnums.Bomb];
 		// As with the other boosts, the bomb is applied and paid for only when the wallet covers
@@ -210,10 +209,12 @@ public class InGameModel
 			boardModel.DoBombPowerup();
 			walletModel.DecreaseWallet(price);
 			IncreasePowerupCost(PowerupEnums.Bomb);
+			return true;
 		}
+		return false;
 	}
 
-	public void DoShufflePowerup()
+	public bool DoShufflePowerup()
 	{
 		int price = _curCost[PowerupEnums.Shuffle];
 		if(walletModel.NumCoins >= price)
@@ -221,6 +222,8 @@ public class InGameModel
 			boardModel.DoShufflePowerup();
 			walletModel.DecreaseWallet(price);
 			IncreasePowerupCost(PowerupEnums.Shuffle);
+			return true;
 		}
+		return false;
 	}
 }

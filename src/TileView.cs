@@ -38,6 +38,14 @@ public class TileView : MonoBehaviour
     }
 
 
+    private void OnEnable()
+    {
+        // Disabling drops the handler, so coming back subscribes again.
+        if (_tileModel != null)
+            _tileModel.RegisterForStateChange(new TileModel.StateChangeHandler(OnStateChange));
+    }
+
+
     private void OnDisable()
     {
         UnsubscribeEvent();

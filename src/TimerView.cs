@@ -31,6 +31,7 @@ public class TimerView : MonoBehaviour
         _timerModel = tm;
         _timerModel.RegisterForTimerChange(new TimerModel.TimerChangeHandler(onTimerChange));
         setTimeString(tm.SecondsLeft);
+        timeLabel.text = timeString;
     }
 
 

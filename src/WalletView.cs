@@ -22,6 +22,14 @@ public class WalletView : MonoBehaviour
 	}
 
 
+    private void OnEnable()
+    {
+        // Disabling drops the handler, so coming back binds again and shows what changed meanwhile.
+        if(_walletModel != null)
+            SetWalletModel(_walletModel);
+    }
+
+
     private void OnDisable()
     {
         UnsubscribeEvent();
