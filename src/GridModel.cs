@@ -25,7 +25,7 @@ public class GridModel
 		_on_TilesReplaced -= delg;
 	}
 
-	public void RegisterForSuffleDone(ShuffleDoneHandler delg)
+	public void RegisterForShuffleDone(ShuffleDoneHandler delg)
 	{
 		_on_ShuffleDone += delg;
 	}

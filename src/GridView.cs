@@ -33,7 +33,7 @@ public class GridView : MonoBehaviour
 
 
 		gm.RegisterForTilesReplaced (new GridModel.TilesReplacedHandler (OnTilesReplaced));
-		gm.RegisterForSuffleDone (new GridModel.ShuffleDoneHandler (OnShuffleDone));
+		gm.RegisterForShuffleDone (new GridModel.ShuffleDoneHandler (OnShuffleDone));
 	}
 
 	public TileView InstantiateNewTileView(TileModel tm)
