@@ -67,7 +67,7 @@ public class InGameController : MonoBehaviour
 
 		// board
 		GameObject boardGo = new GameObject ();
-		BoardView boardView = boardGo.AddComponent<BoardView> () as BoardView;
+		BoardView boardView = boardGo.AddComponent<BoardView> ();
 		boardView.SetBoardModel (_inGameModel.boardModel);
 		boardGo.name = "BoardView";
 		// The board is moved one unit below its default position.
@@ -75,18 +75,18 @@ public class InGameController : MonoBehaviour
 
 		// time
 		GameObject timeGo = GameObject.Find ("UI Root/MainPanels/States/TimeIndicator");
-		TimerView timeView = timeGo.AddComponent<TimerView> () as TimerView;
+		TimerView timeView = timeGo.AddComponent<TimerView> ();
 		timeView.SetTimerModel(_inGameModel.timerModel);
 		timeGo.name = "TimerView";
 
 		// score
 		GameObject scoreGo = GameObject.Find ("UI Root/MainPanels/States/ScoreIndicator");
-		ScoreView scoreView = scoreGo.AddComponent<ScoreView> () as ScoreView;
+		ScoreView scoreView = scoreGo.AddComponent<ScoreView> ();
 		scoreView.SetScoreModel (_inGameModel.scoreModel);
 		scoreGo.name = "ScoreView";
 
 		// powerups
-		PowerupsView powerupsView = gameObject.AddComponent<PowerupsView> () as PowerupsView;
+		PowerupsView powerupsView = gameObject.AddComponent<PowerupsView> ();
 		powerupsView.SetInGameModel (_inGameModel);
 	}
 

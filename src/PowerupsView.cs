@@ -23,7 +23,7 @@ public class PowerupsView : MonoBehaviour
             buttonPixelHeight = Screen.height * minimumHeightPercentage;
         }
         // Each button takes a third of the screen width, so the three buttons fill the bottom row.
-        buttonPixelWidth = (int) (Screen.width / 3);
+        buttonPixelWidth = Screen.width / 3;
     }
 
     public void SetInGameModel(InGameModel ingame)
