@@ -52,8 +52,7 @@ public class IAPManager : MonoBehaviour
 
 	public string GetPrice(string sku)
 	{
-		string res = AndroidInAppPurchaseManager.instance.inventory.GetProductPrice (sku);
-		return res;
+		return AndroidInAppPurchaseManager.instance.inventory.GetProductPrice (sku);
 	}
 
 	public void PurchaseProduct(string sku)

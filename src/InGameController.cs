@@ -153,10 +153,7 @@ public class InGameController : MonoBehaviour
 			Assert.That (tileView != null, "tileView null");
 			log.DebugFormat ("On_SimpleTap {0}", tileView.Model.Letter);
 
-			bool moveResults = _inGameModel.AttemptToSwitchLetters(tileView.Model);
-			if(moveResults)
-			{
-			}
+			_inGameModel.AttemptToSwitchLetters(tileView.Model);
 		}
 	}
 

@@ -65,8 +65,7 @@ public class TimerView : MonoBehaviour
         int minutesLeft = (int) secondsLeft / 60;
         int secondsLeftMod = (int) secondsLeft % 60;
 
-        var stimeString = string.Format("{0}:{1}", minutesLeft, secondsLeftMod.ToString("D2"));
-        return stimeString;
+        return string.Format("{0}:{1}", minutesLeft, secondsLeftMod.ToString("D2"));
     }
 
     

@@ -20,8 +20,7 @@ public static class WordList
 
     public static bool IsValid(string word)
     {
-        bool contains = _words.Contains(word);
-        return contains;
+        return _words.Contains(word);
     }
 
 }
